@@ -291,8 +291,8 @@ public class Snake : MonoBehaviour {
         // Progress grows by fixedDeltaTime × DashSpeed, so any speed change takes about
         // 1/DashSpeed seconds: DashSpeed 6 with a 0.02 s step gives 0.12 per step, done after 9
         // steps.
-        speed = Mathf.Lerp(lerpFromSpeed, lerpToSpeed, lerpSpeedTimer);
         lerpSpeedTimer += Time.fixedDeltaTime * DashSpeed;
+        speed = Mathf.Lerp(lerpFromSpeed, lerpToSpeed, lerpSpeedTimer);
 
         if (lerpSpeedTimer >= 1) {
             isLerpingSpeed = false;

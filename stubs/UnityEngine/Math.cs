@@ -17,6 +17,8 @@ namespace UnityEngine
         public static Vector3 right => new Vector3(1, 0, 0);
         public static Vector3 forward => new Vector3(0, 0, 1);
 
+        public override string ToString() => $"({x}, {y}, {z})";
+
         public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
         public Vector3 normalized => magnitude == 0 ? zero : this * (1 / magnitude);
 

@@ -71,10 +71,11 @@ namespace UnityEngine
 
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
         {
-            var pair = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
-            if (ignore) ignoredLayers.Add(pair);
-            else ignoredLayers.Remove(pair);
+            if (ignore) ignoredLayers.Add(LayerPair(layer1, layer2));
+            else ignoredLayers.Remove(LayerPair(layer1, layer2));
         }
+
+        static (int, int) LayerPair(int layer1, int layer2) => (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
 
         // Moves the bodies, then tells each pair with a body on one side at least that starts to
         // overlap: OnTriggerEnter2D when either is a trigger, else OnCollisionEnter2D.
@@ -96,8 +97,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Length; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    int low = Math.Min(a.gameObject.layer, b.gameObject.layer), high = Math.Max(a.gameObject.layer, b.gameObject.layer);
-                    if (a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null || ignoredLayers.Contains((low, high)) || !a.Overlaps(b)) continue;
+                    if (a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null || ignoredLayers.Contains(LayerPair(a.gameObject.layer, b.gameObject.layer)) || !a.Overlaps(b)) continue;
                     now.Add((a, b));
                     if (!touching.Contains((a, b))) entered.Add((a, b));
                 }

@@ -53,8 +53,6 @@ namespace UnityEngine
             foreach (Transform child in gameObject.transform.children.ToArray()) Kill(child.gameObject);
             gameObject.transform.parent = null;
             objects.Remove(gameObject);
-            MonoBehaviour.invokes.RemoveAll(invocation => invocation.owner.dead);
-            MonoBehaviour.coroutines.RemoveAll(coroutine => coroutine.owner.dead);
         }
     }
 

@@ -9,20 +9,26 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         public static IReadOnlyList<GameObject> Objects => objects;
 
-        // Steps one frame: Start for new scripts, FixedUpdate, physics, Update, due invokes and
+        static double clock, fixedClock;
+
+        // Steps one frame of Time.deltaTime: Start for new scripts, FixedUpdate and physics once for
+        // each fixedDeltaTime that has passed (none or several), Update, due invokes and
         // coroutines, OnGUI; then what was destroyed goes, then a pending scene loads.
         public static void Step()
         {
             Time.frameCount++;
-            Time.time = Time.frameCount * Time.fixedDeltaTime;
+            Time.time = (float)(clock += Time.deltaTime);
             Input.BeginFrame();
             Scripts(script =>
             {
                 script.started = true;
                 script.Send("Start");
             }, false);
-            Scripts(script => script.Send("FixedUpdate"));
-            Physics2D.Step();
+            for (; fixedClock + Time.fixedDeltaTime <= clock + 1e-6; fixedClock += Time.fixedDeltaTime)
+            {
+                Scripts(script => script.Send("FixedUpdate"));
+                Physics2D.Step();
+            }
             Scripts(script => script.Send("Update"));
             MonoBehaviour.RunTimers();
             GUI.Labels.Clear();
@@ -61,7 +67,7 @@ namespace UnityEngine
         public static int frameCount;
         public static float time;
         public static float fixedDeltaTime = 0.02f;
-        public static float deltaTime => fixedDeltaTime;
+        public static float deltaTime = 0.02f;
     }
 
     public static class Screen

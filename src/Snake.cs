@@ -209,10 +209,10 @@ public class Snake : MonoBehaviour {
     /// 更新鼠标控制
     /// </summary>
     private Vector3 UpdateMousePosition() {
-        // Resetting on press stops the first held frame from jumping from where the last drag
-        // ended.
-        if (Input.GetMouseButtonDown(0)) {
-            lastMousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        // Forgetting the last sample while the button is up stops the first held step from jumping
+        // from where the last drag ended, even when the press fell in a frame with no physics step.
+        if (!Input.GetMouseButton(0)) {
+            lastMousePosition = Vector3.zero;
         }
 
         Vector3 direction = Vector3.zero;

@@ -24,6 +24,7 @@ public class GameTests
         Input.MouseHeld = false;
         Input.Keys.Clear();
         Input.Touches.Clear();
+        Time.deltaTime = Time.fixedDeltaTime;
         Application.platform = RuntimePlatform.LinuxPlayer;
         Application.QuitRequested = false;
         UnityEngine.Random.InitState(1);
@@ -149,6 +150,15 @@ public class GameTests
         Drag(1000);
         Assert.Equal(2.8125f - 0.2f, Snake.transform.position.x, 3);
         Drag(-2000);
+        Assert.Equal(-2.8125f + 0.2f, Snake.transform.position.x, 3);
+        if (android) return;
+        // At twice the physics rate a press can fall in a frame with no physics step; the snake
+        // must not jump from where the last drag ended.
+        Input.MouseHeld = false;
+        Frames(2);
+        Time.deltaTime = Time.fixedDeltaTime / 2;
+        Press(360, 400);
+        Frames(2);
         Assert.Equal(-2.8125f + 0.2f, Snake.transform.position.x, 3);
     }
 

@@ -342,7 +342,10 @@ public class GameManager : MonoBehaviour
 
         if(foodNum<=0)
         {
-            currentEnvPositionY += blockSize.y;
+            if (isUpdateEnvPositionY)
+            {
+                currentEnvPositionY += blockSize.y;
+            }
             return;
         }
 

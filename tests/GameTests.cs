@@ -188,7 +188,7 @@ public class GameTests
 
         Snake.AddBody(151);
         Snake.transform.position = new Vector3(0, 40);
-        Frames(3);
+        Frames(4);
         float y = Snake.transform.position.y;
         Component[] rows = All<Block>().Concat<Component>(All<FoodBase>()).Concat(All<Wall>()).ToArray();
         Assert.All(rows, row => Assert.True(row.transform.position.y >= y - 10));

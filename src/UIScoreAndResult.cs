@@ -95,8 +95,8 @@ public class UIScoreAndResult : MonoBehaviour {
         float from = isShowResult ? 0 : 1;
         float to = isShowResult ? 1 : 0;
 
-        SetAllAlpha(Mathf.Lerp(from, to, lerpResultTimer));
         lerpResultTimer += Time.deltaTime / ShowResultTime;
+        SetAllAlpha(Mathf.Lerp(from, to, lerpResultTimer));
 
         if (lerpResultTimer >= 1) {
             isLerpingResult = false;

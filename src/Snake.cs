@@ -391,6 +391,7 @@ public class Snake : MonoBehaviour {
     public void Dash() {
         lerpFromSpeed = speed;
         lerpToSpeed = DashSpeed;
+        lerpSpeedTimer = 0f;
         isLerpingSpeed = true;
 
         isDash = true;

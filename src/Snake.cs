@@ -265,7 +265,7 @@ public class Snake : MonoBehaviour {
         }
         // Eases toward one unit above the highest point while keeping camera X and Z; the fraction
         // per step is fixedDeltaTime × speed, so the camera catches up faster while dashing.
-        Camera.main.transform.position = Vector3.Slerp(Camera.main.transform.position, new Vector3(Camera.main.transform.position.x, positionY + 1, Camera.main.transform.position.z), Time.fixedDeltaTime * speed);
+        Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, new Vector3(Camera.main.transform.position.x, positionY + 1, Camera.main.transform.position.z), Time.fixedDeltaTime * speed);
     }
 
     /// <summary>

@@ -30,18 +30,7 @@ namespace UnityEngine
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
         internal static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 
-        // Turns the direction and scales the length from a to b.
-        public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Mathf.Clamp(t, 0, 1);
-            float lengthA = a.magnitude, lengthB = b.magnitude;
-            if (lengthA == 0 || lengthB == 0) return a + (b - a) * t;
-            Vector3 from = a.normalized, to = b.normalized;
-            float angle = MathF.Acos(Mathf.Clamp(from.x * to.x + from.y * to.y + from.z * to.z, -1, 1));
-            float sin = MathF.Sin(angle);
-            Vector3 direction = sin < 1e-6f ? from + (to - from) * t : from * (MathF.Sin((1 - t) * angle) / sin) + to * (MathF.Sin(t * angle) / sin);
-            return direction.normalized * Mathf.Lerp(lengthA, lengthB, t);
-        }
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp(t, 0, 1);
     }
 
     public record struct Quaternion(float x, float y, float z, float w)

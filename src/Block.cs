@@ -5,7 +5,7 @@ public class Block: MonoBehaviour
 {
     public Color[] BlockColors;
 
-    public ParticleSystem BlcockBreakParticlePrefab;
+    public ParticleSystem BlockBreakParticlePrefab;
 
     private int count;
     private TextMesh countText;
@@ -105,12 +105,12 @@ public class Block: MonoBehaviour
 
     private void SpawnParticle()
     {
-        if (BlcockBreakParticlePrefab==null)
+        if (BlockBreakParticlePrefab==null)
         {
             return;
         }
 
-        ParticleSystem particle = Instantiate(BlcockBreakParticlePrefab, transform.position, Quaternion.identity);
+        ParticleSystem particle = Instantiate(BlockBreakParticlePrefab, transform.position, Quaternion.identity);
 
         var main = particle.main;
         main.startColor = renderer.color;

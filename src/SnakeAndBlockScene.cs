@@ -47,7 +47,7 @@ public static class SnakeAndBlockScene {
         CountText(blockObject, 0);
         Block block = blockObject.AddComponent<Block>();
         block.BlockColors = new Color[] { new Color(0.4f, 0.9f, 0.4f), new Color(1, 0.85f, 0.2f), new Color(1, 0.5f, 0.2f), new Color(0.9f, 0.2f, 0.3f) };
-        block.BlcockBreakParticlePrefab = breakParticle;
+        block.BlockBreakParticlePrefab = breakParticle;
 
         GameObject wallObject = Sprite("Wall", prefabs, 0.1f, 1, Color.white);
         Collider<CapsuleCollider2D>(wallObject, false);

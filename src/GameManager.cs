@@ -178,14 +178,14 @@ public class GameManager : MonoBehaviour
 				}
 			case GameState.Result:
 				{
-					bool click1 = false;
+					bool continueClick = false;
 					if (Application.platform == RuntimePlatform.Android)
 					{
 						if (Input.touchCount > 0)
 						{
 							if (Input.GetTouch(0).phase == TouchPhase.Began)
 							{
-								click1 = true;
+								continueClick = true;
 							}
 						}
 					}
@@ -193,11 +193,11 @@ public class GameManager : MonoBehaviour
 					{
 						if (Input.GetMouseButtonDown(0))
 						{
-							click1 = true;
+							continueClick = true;
 						}
 					}
 					
-					if (click1)
+					if (continueClick)
 					{
 						if (IsInvoking("Replay"))
 						{
@@ -420,15 +420,15 @@ public class GameManager : MonoBehaviour
         {
             int wallHeight = UnityEngine.Random.Range(1, maxHeight + 1);
             float actualWallHeight = wallHeight * blockSize.y;
-            Wall block = Instantiate(WallPrefab, new Vector3(wallPositionXList[index], currentEnvPositionY + (wallHeight -1) * blockSize.y / 2), Quaternion.identity);
-            block.SetSize(wallSize.x, actualWallHeight);
+            Wall wall = Instantiate(WallPrefab, new Vector3(wallPositionXList[index], currentEnvPositionY + (wallHeight -1) * blockSize.y / 2), Quaternion.identity);
+            wall.SetSize(wallSize.x, actualWallHeight);
 
             if(wallHeight > tmpMaxWallHeight)
             {
                 tmpMaxWallHeight = wallHeight;
             }
 
-            walls.Add(block);
+            walls.Add(wall);
         }
 
         if(isUpdateEnvPositionY)
@@ -452,7 +452,7 @@ public class GameManager : MonoBehaviour
             indexList.Add(i);
         }
         
-        System.Collections.Generic.List<int> index = new System.Collections.Generic.List<int>();
+        System.Collections.Generic.List<int> indexes = new System.Collections.Generic.List<int>();
         for (int i = 0; i < count; i++)
         {
             int randomPositionIndex = UnityEngine.Random.Range(0, indexList.Count);
@@ -461,10 +461,10 @@ public class GameManager : MonoBehaviour
 
             indexList.Remove(value);
 
-            index.Add(value);
-            if (index.Count >= count)
+            indexes.Add(value);
+            if (indexes.Count >= count)
             {
-                return index.ToArray();
+                return indexes.ToArray();
             }
         }
 

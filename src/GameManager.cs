@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -64,9 +65,9 @@ public class GameManager : MonoBehaviour
     private float[] blockFoodPositionXList = new float[maxBlockAndFoodNum];
     private float[] wallPositionXList = new float[maxWallNum];
 
-    private System.Collections.Generic.List<Block> blocks = new System.Collections.Generic.List<Block>();
-    private System.Collections.Generic.List<Wall> walls = new System.Collections.Generic.List<Wall>();
-    private System.Collections.Generic.List<FoodBase> foods = new System.Collections.Generic.List<FoodBase>();
+    private List<Block> blocks = new List<Block>();
+    private List<Wall> walls = new List<Wall>();
+    private List<FoodBase> foods = new List<FoodBase>();
 
     // Use this for initialization
     void Start()
@@ -446,13 +447,13 @@ public class GameManager : MonoBehaviour
 
         count = Mathf.Clamp(count, 1, maxIndex + 1);
 
-        System.Collections.Generic.List<int> indexList = new System.Collections.Generic.List<int>();
+        List<int> indexList = new List<int>();
         for(int i=0;i< maxIndex + 1;i++)
         {
             indexList.Add(i);
         }
         
-        System.Collections.Generic.List<int> indexes = new System.Collections.Generic.List<int>();
+        List<int> indexes = new List<int>();
         for (int i = 0; i < count; i++)
         {
             int randomPositionIndex = UnityEngine.Random.Range(0, indexList.Count);

@@ -339,7 +339,7 @@ public class GameManager : MonoBehaviour
 
     private void CreateFoods(int maxNum,bool isHasSpecial = false,int maxFoodScore = 10, bool isUpdateEnvPositionY = true)
     {
-        int foodNum = UnityEngine.Random.Range(0, Mathf.Min(maxNum, 5) + 1);
+        int foodNum = UnityEngine.Random.Range(0, Mathf.Min(maxNum, maxBlockAndFoodNum) + 1);
 
         if(foodNum<=0)
         {

@@ -145,7 +145,7 @@ public class Snake : MonoBehaviour {
         }
 
         int bodyIndex = 0;
-        Vector3 tempPosition = Vector3.zero;
+        Vector3 previousPosition = Vector3.zero;
 
         // Walks the trail from newest to oldest: segment 0 takes the newest point, and each later
         // segment goes exactly Size.x from the previous one. E.g. with Size.x 0.5, the previous
@@ -155,16 +155,16 @@ public class Snake : MonoBehaviour {
             Vector3 position = paths[i];
             SnakeBody body = FollowBodies[bodyIndex];
 
-            if (i == paths.Count - 1 || Vector3.Distance(position, tempPosition) == body.Size.x) {
-                tempPosition = position;
+            if (i == paths.Count - 1 || Vector3.Distance(position, previousPosition) == body.Size.x) {
+                previousPosition = position;
                 body.transform.position = position;
 
                 bodyIndex++;
-            } else if (Vector3.Distance(position, tempPosition) > body.Size.x) {
-                Vector3 temp = (position - tempPosition).normalized;
-                Vector3 realPosition = tempPosition + (temp * body.Size.x);
+            } else if (Vector3.Distance(position, previousPosition) > body.Size.x) {
+                Vector3 direction = (position - previousPosition).normalized;
+                Vector3 realPosition = previousPosition + (direction * body.Size.x);
                 body.transform.position = realPosition;
-                tempPosition = realPosition;
+                previousPosition = realPosition;
 
                 bodyIndex++;
             }

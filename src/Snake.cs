@@ -247,10 +247,10 @@ public class Snake : MonoBehaviour {
         // Maps the start point and the point offset by deltaPosition to world space, so the result
         // reflects this frame's deltaPosition rather than the distance since the touch began.
         if (touch.phase == TouchPhase.Moved) {
-            Vector3 tempV1 = Camera.main.ScreenToWorldPoint(new Vector3(lastTouchPosition.x, lastTouchPosition.y));
-            Vector3 tempV2 = Camera.main.ScreenToWorldPoint(lastTouchPosition + touch.deltaPosition);
+            Vector3 startWorldPosition = Camera.main.ScreenToWorldPoint(lastTouchPosition);
+            Vector3 movedWorldPosition = Camera.main.ScreenToWorldPoint(lastTouchPosition + touch.deltaPosition);
 
-            return tempV2 - tempV1;
+            return movedWorldPosition - startWorldPosition;
         }
 
         return Vector3.zero;

@@ -39,7 +39,7 @@ public class Bullet : MonoBehaviour
         rigidbody.velocity = new Vector2(Direction.x, Direction.y) * Time.fixedDeltaTime * Speed;
     }
 
-    private void OnCollisionEnter2D(Collision2D collision2)
+    private void OnCollisionEnter2D(Collision2D collision)
     {
         Destroy(gameObject);
     }

@@ -394,8 +394,8 @@ public class GameTests
         Assert.Equal(GameState.Result, Game.GameState);
         Assert.Equal("3", ui.Text_ResultScore.text);
         Assert.Equal("Best 3", ui.Text_ResultHighScore.text);
-        Assert.InRange(ui.Image_ResultPanel.color.a, 0.97f, 1);
-        Assert.InRange(ui.Text_ResultScore.color.a, 0.97f, 1);
+        Assert.Equal(1, ui.Image_ResultPanel.color.a);
+        Assert.Equal(1, ui.Text_ResultScore.color.a);
         Assert.True(ui.ContinueTip.gameObject.activeSelf);
         Assert.False(ui.Text_Score.gameObject.activeSelf);
     }
